@@ -149,9 +149,7 @@ public class CollisionHandler : MonoBehaviour
 	{
 		BoxCollider boxCol = wall.GetComponent<BoxCollider>();
 		float xOffset;
-		// bounds are already world-space, so this multiplies scale in a second time; e.g. extents
-		// 2 at scale 3 gives an offset of 6.
-		xOffset = boxCol.bounds.extents.x * wall.transform.localScale.x;
+		xOffset = boxCol.bounds.extents.x;
 
 		if(wall.transform.position.x < transform.position.x)
 		{

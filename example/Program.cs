@@ -9,7 +9,13 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Scene.Build();
+		Match match = Scene.Build();
+		// --online <port>: kills and KOs go to the game server on this machine.
+		if(args.Length == 2 && args[0] == "--online")
+		{
+			match.onlineEnabled = true;
+			match.port = int.Parse(args[1]);
+		}
 		HashSet<GameObject> seen = new HashSet<GameObject>(Engine.scene);
 		Engine.Step(Scene.FrameTime);
 		List<int> lives = Globals.players.ConvertAll(p => p.GetComponent<PlayerData>().lives);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Net.Sockets;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,10 @@ public class Match : MonoBehaviour
 	public Vector3[] spawnPoints;
 	public GameObject[] meters;
 	public int stockCount = 4;
+	// Online, kills and KOs are sent to the game server at host and port.
+	public bool onlineEnabled = false;
+	public string host = "localhost";
+	public int port = 7777;
 
 	// Use this for initialization
 	void Start () 
@@ -24,6 +29,12 @@ public class Match : MonoBehaviour
 			player.GetComponent<InputHandler>().playerNumber = i + 1;
 			player.GetComponent<PlayerData>().lives = stockCount;
 			Globals.players.Add(player);
+		}
+		Globals.onlineEnabled = onlineEnabled;
+		if(onlineEnabled)
+		{
+			Globals.sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			Globals.sock.Connect(host, port);
 		}
 	}
 }

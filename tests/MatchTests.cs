@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -298,5 +300,30 @@ public class MatchTests
 		Assert.Equal(P(1).transform.position.y + 50, effect.transform.position.y);
 		Step(30);
 		Assert.DoesNotContain(effect, Engine.scene);
+	}
+
+	[Fact]
+	public void OnlineTheServerGetsTheKillAndTheKoMessages()
+	{
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		match = Scene.Build();
+		match.onlineEnabled = true;
+		match.port = ((IPEndPoint)server.LocalEndpoint).Port;
+		Step(80);
+		Assert.True(Dive());
+		Step(90);
+		P(2).GetComponent<PlayerData>().lives = 1;
+		Assert.True(Dive());
+		Globals.sock.Close();
+		using Socket game = server.AcceptSocket();
+		byte[] received = new byte[16];
+		int count = 0;
+		for(int n = 1; n > 0; count += n)
+		{
+			n = game.Receive(received, count, received.Length - count, SocketFlags.None);
+		}
+		Assert.Equal(new byte[] { 4, 11, 1, 2, 5, 12, 1, 1, 2, 4, 11, 1, 2 }, received[..count]);
+		server.Stop();
 	}
 }

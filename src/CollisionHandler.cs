@@ -148,8 +148,7 @@ public class CollisionHandler : MonoBehaviour
 	void WallPush(GameObject wall)
 	{
 		BoxCollider boxCol = wall.GetComponent<BoxCollider>();
-		float xOffset;
-		xOffset = boxCol.bounds.extents.x;
+		float xOffset = boxCol.bounds.extents.x;
 
 		if(wall.transform.position.x < transform.position.x)
 		{
@@ -315,7 +314,7 @@ public class CollisionHandler : MonoBehaviour
 			{
 				mainCam.gameObject.GetComponent<LastHit>().DoLastHit(gameObject);
 				GetComponent<Jump>().enabled = false;
-			};
+			}
 
 			//Send KO message in online mode
 			if(Globals.onlineEnabled)

@@ -9,8 +9,8 @@ public class HitEffect5 : MonoBehaviour
 	public Vector3 startOffset;
 	private float fadeTimer;
 	private float fadeTime;
-	private float fadeTimeShow = 0.05f;
-	private float fadeTimeHide = 0.15f;
+	private float fadeTimeHidden = 0.05f;
+	private float fadeTimeShown = 0.15f;
 	private bool faded;
 	private int turnCount;
 	private int maxTurnCount = 2;
@@ -23,10 +23,9 @@ public class HitEffect5 : MonoBehaviour
 		faded = false;
 		fadeTimer = Time.time;
 		turnCount = 0;
-		Transform mainCam = GameObject.Find("Main Camera").transform;
 		// Hiding is done by moving far out of view rather than turning the renderer off.
 		hideVec = new Vector3(10000, 10000, 10000);
-		fadeTime = fadeTimeHide;
+		fadeTime = fadeTimeShown;
 		transform.RotateAround(Vector3.forward, 45);
 	}
 	
@@ -34,8 +33,7 @@ public class HitEffect5 : MonoBehaviour
 	void Update () 
 	{
 
-		// Visible for fadeTimeHide (0.15 s) and hidden for fadeTimeShow (0.05 s); the names are
-		// reversed against what they time.
+		// Visible for fadeTimeShown (0.15 s) and hidden for fadeTimeHidden (0.05 s).
 		if(Time.time - fadeTimer > fadeTime)
 		{
 			fadeTimer = Time.time;
@@ -48,12 +46,12 @@ public class HitEffect5 : MonoBehaviour
 				// rotation.
 				transform.localScale = new Vector3(-transform.localScale.x, -transform.localScale.y, transform.localScale.z);
 				turnCount++;
-				fadeTime = fadeTimeShow;
+				fadeTime = fadeTimeHidden;
 			}
 			else
 			{
 				faded = false;
-				fadeTime = fadeTimeHide;
+				fadeTime = fadeTimeShown;
 			}
 		}
 		
